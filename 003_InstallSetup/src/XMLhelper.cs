@@ -1,0 +1,154 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Xml;
+using System.Windows.Forms;
+using System;
+
+namespace Install_Setup
+{
+    class XMLhelper
+    {
+        /// <summary>
+        /// 获取程序启动图片 
+        /// </summary>
+        public static string GetXMLlogo()
+        {
+            try
+            {
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.Load("Config.xml");
+                byte[] bytes = Convert.FromBase64String(xmlDoc.DocumentElement.SelectSingleNode("image").SelectSingleNode("data").InnerText);
+                Bitmap bitmap = new Bitmap(new MemoryStream(bytes));
+                string path = AppDomain.CurrentDomain.BaseDirectory;
+                bitmap.Save(path + @"\logo.png", ImageFormat.Png);
+                IconTool.SaveToIcon(Bitmap.FromHbitmap(bitmap.GetHbitmap()), path + @"\logo.ico");
+
+                return path + @"\logo.png";
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("配置文件出错，请检查配置文件是否正确！", "错误", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return "false";
+            }
+        }
+
+
+        /// <summary>
+        /// 创建 程序启动图片
+        /// </summary>
+        public static void pictext()
+        {
+            Image image = Image.FromFile(@"D:\Code\Install_Setup\ksbb.png");
+            MemoryStream ms = new MemoryStream();
+            image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            string arr = Convert.ToBase64String(ms.GetBuffer());//数组转换成字符串
+
+            //创建XML文档，创建image节点，创建data节点，添加字符串
+            XmlDocument doc = new XmlDocument();
+            doc.AppendChild(doc.CreateElement("image"));
+            XmlElement data = doc.CreateElement("data");
+            data.InnerText = arr;
+            doc.DocumentElement.AppendChild(data);
+            doc.Save("Config.xml");
+        }
+
+
+
+
+        /// <summary>
+        /// 设置创建xml文件以及创建节点和设置属性
+        /// </summary>
+        public static void GenerateXMLFile(string xmlFilePath, string logoPath, string ver, string slogen, string name, string url, string com, string serID,string masking,string appname)
+        {
+            try
+            {
+                //通过CreateDocument方法创建一个XmlDocument类的实例------创建xml文件
+                XmlDocument xmlDoc = new XmlDocument();
+                //通过它的CreateElement(string tagName)方法创建一个Xml元素。----创建节点
+                XmlElement xmlElem = xmlDoc.CreateElement("UserConfig");
+                //通过XMLDocument的AppendChild方法来确立父子关系,只有建立关系后节点才生效
+                xmlDoc.AppendChild(xmlElem);
+                //-------在UserConfig中加入image节点，并将启动图片进行一个64字符串转换加入到一个节点中
+                XmlElement xmlimage = xmlDoc.CreateElement("image");
+                xmlElem.AppendChild(xmlimage);
+
+                XmlElement dataimage = xmlDoc.CreateElement("data");
+
+                Image image = Image.FromFile(logoPath);
+
+                MemoryStream ms = new MemoryStream();
+                image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                string arr = Convert.ToBase64String(ms.GetBuffer());
+
+                dataimage.InnerText = arr;
+                xmlimage.AppendChild(dataimage);
+
+                //创建Infomation节点并插入用户输入的相关信息
+                XmlElement xmlinf = xmlDoc.CreateElement("Information");
+                xmlElem.AppendChild(xmlinf);
+                //<UserConfig><Information>
+                //创建Infomation子类说
+                var tx1 = xmlDoc.CreateElement("ver");
+                tx1.InnerText = ver;
+                xmlinf.AppendChild(tx1);
+
+                var tx2 = xmlDoc.CreateElement("slogen");
+                tx2.InnerText = slogen;
+                xmlinf.AppendChild(tx2);
+
+                var tx3 = xmlDoc.CreateElement("name");
+                tx3.InnerText = name;
+                xmlinf.AppendChild(tx3);
+
+                var tx4 = xmlDoc.CreateElement("com");
+                tx4.InnerText = com;
+                xmlinf.AppendChild(tx4);
+
+                var tx5 = xmlDoc.CreateElement("url");
+                tx5.InnerText = url;
+                xmlinf.AppendChild(tx5);
+
+                var tx6 = xmlDoc.CreateElement("serID");
+                tx6.InnerText = IniHelper.DESEncryption(serID, "KEY_HERE", "IV__HERE");
+                xmlinf.AppendChild(tx6);
+
+                var tx7 = xmlDoc.CreateElement("masking");
+                tx7.InnerText = masking;
+                xmlinf.AppendChild(tx7);
+                var tx8 = xmlDoc.CreateElement("appname");
+                tx8.InnerText = appname;
+                xmlinf.AppendChild(tx8);
+
+                //调用Save()方法
+                xmlDoc.Save(xmlFilePath);
+
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 获取xml中的节点的文本信息
+        /// </summary>
+        public static string GetXMLInformation(string xmlFilePath, string Key)
+        {
+
+            try
+            {
+                XmlDocument xmlDoc = new XmlDocument();
+                // XMLDocument的Load方法来加载XML文件
+                xmlDoc.Load(xmlFilePath);
+
+                return xmlDoc.DocumentElement.SelectSingleNode("Information").SelectSingleNode(Key).InnerText;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.ToString());
+                return null;
+            }
+        }
+    }
+}
