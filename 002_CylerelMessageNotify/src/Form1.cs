@@ -47,26 +47,25 @@ namespace Cylerel.MessageNotify
 
             try
             {
-                // Reads the command line of the first running process with this process's name,
-                // which may be an earlier instance rather than this one.
+                // Reads this process's own command line.
                 string argument = GetRunningInstanceArgument();
                 if (string.IsNullOrEmpty(argument))
                 {
                     return;
                 }
-                // The whole command line, including the executable path, is split on single
-                // spaces, so at least ten parts are needed; fewer throw and the catch below exits.
+                // The whole command line is split on single spaces; part 0 is the executable path,
+                // so the client's arguments are parts 1 to 10; fewer throw and the catch below exits.
                 string[] strings = argument.Split(' ');
                 // The token spans two parts, e.g. a scheme and its value, rejoined with one space.
-                string token = strings[0] + " " + strings[1];
-                string deviceCode = strings[2];
-                string API_Path = strings[3];
-                string api_url = strings[4];
-                string curPage = strings[5];
-                string pageSize = strings[6];
-                string status = strings[7];
-                string type = strings[8];
-                ApplicationName = strings[9];
+                string token = strings[1] + " " + strings[2];
+                string deviceCode = strings[3];
+                string API_Path = strings[4];
+                string api_url = strings[5];
+                string curPage = strings[6];
+                string pageSize = strings[7];
+                string status = strings[8];
+                string type = strings[9];
+                ApplicationName = strings[10];
 
                 if (string.IsNullOrEmpty(token) || string.IsNullOrEmpty(deviceCode))
                 {
@@ -173,7 +172,7 @@ namespace Cylerel.MessageNotify
         /// </summary>
         private static string GetRunningInstanceArgument()
         {
-            return GetCommandLineArgsCore(Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).FirstOrDefault());
+            return GetCommandLineArgsCore(Process.GetCurrentProcess());
         }
 
         /// <summary>
