@@ -7,5 +7,9 @@ namespace Cylerel.KsbbUpdataLoad
     /// </summary>
     public partial class App : Application
     {
+        public App()
+        {
+            LoadDll.LoadResourceDll();
+        }
     }
 }

@@ -7,5 +7,9 @@ namespace Install_Setup
     /// </summary>
     public partial class App : Application
     {
+        public App()
+        {
+            LoadDll.LoadResourceDll();
+        }
     }
 }

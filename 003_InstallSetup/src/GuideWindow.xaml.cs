@@ -128,9 +128,9 @@ namespace Install_Setup
                                 if (key2 != null)
                                 {
                                     // The key's default value holds the executable path; the
-                                    // document path is passed unquoted, so an install path
-                                    // containing spaces arrives as several arguments.
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), _InstallPath + "\\xTemplate\\NewFile.docx");
+                                    // document path is quoted, so an install path containing
+                                    // spaces arrives as one argument.
+                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -143,7 +143,7 @@ namespace Install_Setup
                             {
                                 if (key2 != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), _InstallPath + "\\xTemplate\\NewFile.docx");
+                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -156,7 +156,7 @@ namespace Install_Setup
                             {
                                 if (key2 != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), _InstallPath + "\\xTemplate\\NewFile.docx");
+                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -169,7 +169,7 @@ namespace Install_Setup
                             {
                                 if (key2 != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), _InstallPath + "\\xTemplate\\NewFile.docx");
+                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
