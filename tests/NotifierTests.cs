@@ -110,6 +110,9 @@ namespace Tests
             lock (requests)
                 Assert.Equal(new[] { "/msg/list Authorization=Bearer tok-1 deviceCode=DEV-9 curPage=1 pageSize=3 status=0 type=1" }, requests);
             Assert.DoesNotContain(SampleTitles[3], windows.Keys);
+            var labels = Windows(false).Keys;
+            Assert.Contains("演示应用", labels);
+            Assert.Contains("您提交的标书已审核通过。", labels);
 
             foreach (var title in SampleTitles.Take(2))
             {
