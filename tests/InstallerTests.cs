@@ -49,6 +49,10 @@ namespace Tests
             Assert.NotEqual("SER-42", serID);
             Assert.Equal("SER-42", IniHelper.DESDecrypt(serID, "KEY_HERE", "IV__HERE"));
             Assert.Null(XMLhelper.GetXMLInformation(config, "absent"));
+
+            string unwritten = Path.Combine(dir, "Unwritten.xml");
+            Assert.False(XMLhelper.GenerateXMLFile(unwritten, Path.Combine(dir, "absent.png"), "2.1.0", "", "", "", "", "", "", ""));
+            Assert.False(File.Exists(unwritten));
         }
 
         [Fact]
@@ -86,6 +90,7 @@ namespace Tests
                 Assert.True(RegKey.IsRegistryFolderExist(root + @"\App Paths\", "wps.exe"));
                 Assert.False(RegKey.IsRegistryFolderExist(root + @"\App Paths\", "winword.exe"));
                 Assert.False(RegKey.IsRegistryFolderExist(root + @"\Absent\", "wps.exe"));
+                Assert.Null(RegKey.GetRegistryKeyValue(root + @"\Absent\", ""));
             }
             finally
             {

@@ -9,7 +9,7 @@ namespace Cylerel.KsbbUpdataLoad
     internal static class IniHelper
     {
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string iniPath);
+        private static extern int WritePrivateProfileString(string section, string key, string val, string iniPath);
         [DllImport("kernel32")]
         private static extern int GetPrivateProfileString(string section, string key, string defval, StringBuilder retval, int size, string iniPath);
 

@@ -15,7 +15,7 @@ namespace Install_Setup
         /// 写入ini
         /// </summary>
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(string section,string key,string val,string iniPath);
+        private static extern int WritePrivateProfileString(string section,string key,string val,string iniPath);
 
         /// <summary>
         /// 读取指定节点值

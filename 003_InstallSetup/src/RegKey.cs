@@ -38,7 +38,9 @@ namespace Install_Setup
 		{
 			try
 			{
-				var subKeyNames = BaseKey.OpenSubKey(FullPath).GetSubKeyNames();
+				RegistryKey rk = BaseKey.OpenSubKey(FullPath);
+				var subKeyNames = rk.GetSubKeyNames();
+				rk.Close();
 				BaseKey.Close();
 				return subKeyNames.ToList().Exists(u => u == Folder);
 			}
@@ -58,7 +60,7 @@ namespace Install_Setup
 		{
 			try
 			{
-				BaseKey.CreateSubKey(FullPath+@"\"+Folder);
+				BaseKey.CreateSubKey(FullPath+@"\"+Folder).Close();
 				return true;
 			}
 			catch (Exception ex)
@@ -95,7 +97,9 @@ namespace Install_Setup
 		{
 			try
 			{
-				var names = BaseKey.OpenSubKey(FullPath).GetValueNames();
+				RegistryKey rk = BaseKey.OpenSubKey(FullPath);
+				var names = rk.GetValueNames();
+				rk.Close();
 				BaseKey.Close();
 				return names.ToList().Exists(u => u == subKeyName);
 			}
@@ -117,7 +121,9 @@ namespace Install_Setup
 		{
 			try
 			{
-				BaseKey.OpenSubKey(FullPath, true).SetValue(Key, Value, registryValue);
+				RegistryKey rk = BaseKey.OpenSubKey(FullPath, true);
+				rk.SetValue(Key, Value, registryValue);
+				rk.Close();
 				BaseKey.Close();
 				return true;
 			}
@@ -144,7 +150,7 @@ namespace Install_Setup
 			catch (Exception ex)
 			{
 				State = ex.Message;
-				return ex.Message;
+				return null;
 			}
 		}
 

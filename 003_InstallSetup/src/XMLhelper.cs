@@ -46,10 +46,12 @@ namespace Install_Setup
 
             //创建XML文档，创建image节点，创建data节点，添加字符串
             XmlDocument doc = new XmlDocument();
-            doc.AppendChild(doc.CreateElement("image"));
+            doc.AppendChild(doc.CreateElement("UserConfig"));
+            XmlElement xmlimage = doc.CreateElement("image");
+            doc.DocumentElement.AppendChild(xmlimage);
             XmlElement data = doc.CreateElement("data");
             data.InnerText = arr;
-            doc.DocumentElement.AppendChild(data);
+            xmlimage.AppendChild(data);
             doc.Save("Config.xml");
         }
 
@@ -59,7 +61,7 @@ namespace Install_Setup
         /// <summary>
         /// 设置创建xml文件以及创建节点和设置属性
         /// </summary>
-        public static void GenerateXMLFile(string xmlFilePath, string logoPath, string ver, string slogen, string name, string url, string com, string serID,string masking,string appname)
+        public static bool GenerateXMLFile(string xmlFilePath, string logoPath, string ver, string slogen, string name, string url, string com, string serID,string masking,string appname)
         {
             try
             {
@@ -79,6 +81,7 @@ namespace Install_Setup
 
                 MemoryStream ms = new MemoryStream();
                 image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                image.Dispose();
                 string arr = Convert.ToBase64String(ms.GetBuffer());
 
                 dataimage.InnerText = arr;
@@ -122,11 +125,12 @@ namespace Install_Setup
 
                 //调用Save()方法
                 xmlDoc.Save(xmlFilePath);
-
+                return true;
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                return false;
             }
         }
 

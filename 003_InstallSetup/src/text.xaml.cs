@@ -35,30 +35,24 @@ namespace Install_Setup
         //点击同意按钮
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            // DialogResult is set before the animation; on a window shown with ShowDialog this
-            // closes the window right away, so the fade may not be seen.
-            DialogResult = true;  // 点击"同意"按钮，返回可以安装
-            
             // Disabling the window blocks a second click that would attach another Completed
             // handler and start the storyboard again.
             this.IsEnabled = false;
             scGrid.OpacityMask = this.Resources["ClosedBrush"] as LinearGradientBrush;//动画关闭
             var closeStoryboard = this.Resources["ClosedStoryboard"] as Storyboard;
-            // Close runs only after the storyboard finishes, which gives the opacity mask its 0.5
-            // second fade.
-            closeStoryboard.Completed += (x, i) => { this.Close(); };
+            // DialogResult, which closes a window shown with ShowDialog, is set only after the
+            // storyboard finishes, which gives the opacity mask its 0.5 second fade.
+            closeStoryboard.Completed += (x, i) => { DialogResult = true; };  // 点击"同意"按钮，返回可以安装
             closeStoryboard.Begin();
         }
 
         //点击不同意按钮
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            DialogResult = false;  // 点击"不同意"按钮，不能安装
-
             this.IsEnabled = false;
             scGrid.OpacityMask = this.Resources["ClosedBrush"] as LinearGradientBrush;//动画关闭
             var closeStoryboard = this.Resources["ClosedStoryboard"] as Storyboard;
-            closeStoryboard.Completed += (x, i) => { this.Close(); };
+            closeStoryboard.Completed += (x, i) => { DialogResult = false; };  // 点击"不同意"按钮，不能安装
             closeStoryboard.Begin();
         }
     }
