@@ -20,7 +20,7 @@ namespace Cylerel.KsbbUpdataLoad
                 string cpuInfo = "";  //cpu序列号
 
                 //获取计算机名
-                string CPUID = Environment.MachineName;
+                string machineName = Environment.MachineName;
                 using (ManagementClass mc = new ManagementClass("win32_Processor"))
                 {
                     foreach (ManagementObject mo in mc.GetInstances())
@@ -30,15 +30,15 @@ namespace Cylerel.KsbbUpdataLoad
                 }
 
                 //VolumeSerialNumber 返回windows下系统盘卷标号
-                ManagementObject mmm = new ManagementObject("win32_logicaldisk.deviceid=\"C:\"");
-                mmm.Get();
-                string diskSN = mmm["VolumeSerialNumber"].ToString();
+                ManagementObject disk = new ManagementObject("win32_logicaldisk.deviceid=\"C:\"");
+                disk.Get();
+                string diskSN = disk["VolumeSerialNumber"].ToString();
                 //获取mac
                 string macaddress = string.Empty;
                 ManagementClass get_mac = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 foreach (ManagementObject mac in get_mac.GetInstances())
                 {
-                    if ((bool)mac["IPEnabled"] == true)
+                    if ((bool)mac["IPEnabled"])
                     {
                         macaddress = mac["MacAddress"].ToString();
                         break;
@@ -47,8 +47,7 @@ namespace Cylerel.KsbbUpdataLoad
                 //PC_CPU_GUID信息
                 string guuid = ComputerUniqueHelper.GetComputerUUID();
                 //合并信息，生成注册码
-                string mengeinfo = CPUID + cpuInfo + diskSN + macaddress + guuid;
-                return mengeinfo;
+                return machineName + cpuInfo + diskSN + macaddress + guuid;
             }
             catch
             {
@@ -91,14 +90,14 @@ namespace Cylerel.KsbbUpdataLoad
             string HDid = string.Empty;
             try
             {
-                using (ManagementClass cimobject1 = new ManagementClass("Win32_DiskDrive"))
+                using (ManagementClass cimobject = new ManagementClass("Win32_DiskDrive"))
                 {
-                    ManagementObjectCollection moc1 = cimobject1.GetInstances();
+                    ManagementObjectCollection moc = cimobject.GetInstances();
 
-                    foreach (ManagementObject mo1 in moc1)
+                    foreach (ManagementObject mo in moc)
                     {
-                        HDid = (string)mo1.Properties["Model"].Value;
-                        mo1.Dispose();
+                        HDid = (string)mo.Properties["Model"].Value;
+                        mo.Dispose();
                     }
                 }
                 return HDid;
@@ -176,7 +175,7 @@ namespace Cylerel.KsbbUpdataLoad
             }
             string Sid = IniHelper.GetIniValue("VERSION", "SerID");
             string Surl = IniHelper.GetIniValue("VERSION", "SerUrl");
-            if (Sid == "" || Surl == "" || string.IsNullOrEmpty(Sid) || string.IsNullOrEmpty(Surl))
+            if (string.IsNullOrEmpty(Sid) || string.IsNullOrEmpty(Surl))
             {
                 _ = MessageBox.Show("无法检测到网络参数,请联系管理员！", "错误", MessageBoxButton.OK,
                          MessageBoxImage.Error);
@@ -186,16 +185,16 @@ namespace Cylerel.KsbbUpdataLoad
             string Url = IniHelper.DESDecrypt(IniHelper.GetIniValue("VERSION", "SerUrl"));
             ComputerCode = IniHelper.DESDecrypt(IniHelper.GetIniValue("VERSION", "SerID"));
 
-            byte[] bytes = new byte[] { };
+            byte[] bytes;
 
-            using (WebClient Aclient = new WebClient())
+            using (WebClient client = new WebClient())
             {
-                bytes = Aclient.DownloadData(Url + "/" + ComputerCode);
+                bytes = client.DownloadData(Url + "/" + ComputerCode);
             }
 
             if (bytes.Length > 1)
             {
-                PublicModel jsonSt = Newtonsoft.Json.JsonConvert.DeserializeObject(System.Text.Encoding.UTF8.GetString(bytes), typeof(PublicModel)) as PublicModel;
+                PublicModel jsonSt = Newtonsoft.Json.JsonConvert.DeserializeObject<PublicModel>(System.Text.Encoding.UTF8.GetString(bytes));
                 if (jsonSt.code.Equals(200) && jsonSt.msg.Equals("SUCCESS"))
                 {
                     APIURL = jsonSt.data.frontBaseUrl + (jsonSt.data.frontBaseUrl.EndsWith("/") ? string.Empty : "/") + "#/";
