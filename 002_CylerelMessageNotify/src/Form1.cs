@@ -17,7 +17,7 @@ namespace Cylerel.MessageNotify
         /// </summary>
         int MessageCount;
         /// <summary>
-        /// 应用名应用名
+        /// 应用名
         /// </summary>
         string ApplicationName;
         /// <summary>
@@ -89,10 +89,10 @@ namespace Cylerel.MessageNotify
                         var resData = res.Content.ReadAsStringAsync();
                         if (!string.IsNullOrEmpty(resData.Result))
                         {
-                            var Json = new JavaScriptSerializer();
+                            var json = new JavaScriptSerializer();
                             // A missing data or list field makes the Count line throw, which also
                             // exits through the catch.
-                            MessageNotifyModel = Json.Deserialize<MessageNotifyModel>(resData.Result);
+                            MessageNotifyModel = json.Deserialize<MessageNotifyModel>(resData.Result);
                             MessageCount = MessageNotifyModel.data.list.Count;
                         }
                     }
@@ -131,11 +131,11 @@ namespace Cylerel.MessageNotify
                     }
                     // Each pop-up gets a stacking index counting down: with 3 items the values
                     // passed are 7, 6, 5.
-                    int Top = MessageCount - 1;
+                    int index = MessageCount - 1;
                     foreach (ListItem item in MessageNotifyModel.data.list)
                     {
-                        int y = Top + 5;
-                        Top--;
+                        int y = index + 5;
+                        index--;
 
                         var message = new MessageNotify(item, y, ApplicationName);
                         message.Show();
@@ -168,7 +168,7 @@ namespace Cylerel.MessageNotify
             }
         }
         /// <summary>
-        /// 获取上次启动的程序传递参数
+        /// 获取本进程启动时传递的参数
         /// </summary>
         private static string GetRunningInstanceArgument()
         {
@@ -176,7 +176,7 @@ namespace Cylerel.MessageNotify
         }
 
         /// <summary>
-        /// 获取上次启动的程序传递参数
+        /// 获取本进程启动时传递的参数
         /// </summary>
         private static string GetCommandLineArgsCore(Process process)
         {
