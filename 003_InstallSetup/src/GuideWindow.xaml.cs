@@ -62,7 +62,7 @@ namespace Install_Setup
                     WpsImage.Visibility = Visibility.Visible;
                     WordImage.Visibility = Visibility.Visible;
                     guide.Visibility = Visibility.Visible;
-                    viewModel.GuideText = $"打开电脑的Word或者WPS";
+                    viewModel.GuideText = "打开电脑的Word或者WPS";
                     viewModel.Name = installappname + "  使用引导";
 
                     viewModel.BtnText = "下一步";
@@ -123,14 +123,14 @@ namespace Install_Setup
                         // later branches run only when earlier keys are absent.
                         if (RegKey.IsRegistryFolderExist(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\","Winword.exe"))
                         {
-                            using (RegistryKey key2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe"))
+                            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe"))
                             {
-                                if (key2 != null)
+                                if (key != null)
                                 {
                                     // The key's default value holds the executable path; the
                                     // document path is quoted, so an install path containing
                                     // spaces arrives as one argument.
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
+                                    System.Diagnostics.Process.Start(key.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -139,11 +139,11 @@ namespace Install_Setup
                         RegKey.BaseKey = Registry.CurrentUser;
                         if (RegKey.IsRegistryFolderExist(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\", "Winword.exe"))
                         {
-                            using (RegistryKey key2 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe"))
+                            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Winword.exe"))
                             {
-                                if (key2 != null)
+                                if (key != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
+                                    System.Diagnostics.Process.Start(key.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -152,11 +152,11 @@ namespace Install_Setup
                         RegKey.BaseKey = Registry.LocalMachine;
                         if (RegKey.IsRegistryFolderExist(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\", "wps.exe"))
                         {
-                            using (RegistryKey key2 = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\wps.exe"))
+                            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\wps.exe"))
                             {
-                                if (key2 != null)
+                                if (key != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
+                                    System.Diagnostics.Process.Start(key.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -165,11 +165,11 @@ namespace Install_Setup
                         RegKey.BaseKey = Registry.CurrentUser;
                         if (RegKey.IsRegistryFolderExist(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\", "wps.exe"))
                         {
-                            using (RegistryKey key2 = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\wps.exe"))
+                            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\wps.exe"))
                             {
-                                if (key2 != null)
+                                if (key != null)
                                 {
-                                    System.Diagnostics.Process.Start(key2.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
+                                    System.Diagnostics.Process.Start(key.GetValue("").ToString(), "\"" + _InstallPath + "\\xTemplate\\NewFile.docx\"");
                                     Environment.Exit(0);
                                 }
                             }
@@ -217,20 +217,15 @@ namespace Install_Setup
         private static double GetScreenScalingFactor()
         {
             // 获取屏幕的逻辑 DPI（每英寸点数）
-            double logicalDpi = 96.0; // 你可以根据实际情况修改默认值
-            double physicalDpi = 96.0; // 你可以根据实际情况修改默认值
+            double dpiX;
 
             using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
             {
-                logicalDpi = g.DpiX;
-                physicalDpi = g.DpiY;
+                dpiX = g.DpiX;
             }
 
             // 计算缩放比例
-            double scaleX = logicalDpi / 96.0;  // 96 是标准的 DPI
-            double scaleY = physicalDpi / 96.0; // 96 是标准的 DPI
-
-            return scaleX;
+            return dpiX / 96.0;  // 96 是标准的 DPI
         }
 
         /// <summary>

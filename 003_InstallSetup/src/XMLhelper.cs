@@ -92,36 +92,36 @@ namespace Install_Setup
                 xmlElem.AppendChild(xmlinf);
                 //<UserConfig><Information>
                 //创建Infomation子类说
-                var tx1 = xmlDoc.CreateElement("ver");
-                tx1.InnerText = ver;
-                xmlinf.AppendChild(tx1);
+                var verElement = xmlDoc.CreateElement("ver");
+                verElement.InnerText = ver;
+                xmlinf.AppendChild(verElement);
 
-                var tx2 = xmlDoc.CreateElement("slogen");
-                tx2.InnerText = slogen;
-                xmlinf.AppendChild(tx2);
+                var slogenElement = xmlDoc.CreateElement("slogen");
+                slogenElement.InnerText = slogen;
+                xmlinf.AppendChild(slogenElement);
 
-                var tx3 = xmlDoc.CreateElement("name");
-                tx3.InnerText = name;
-                xmlinf.AppendChild(tx3);
+                var nameElement = xmlDoc.CreateElement("name");
+                nameElement.InnerText = name;
+                xmlinf.AppendChild(nameElement);
 
-                var tx4 = xmlDoc.CreateElement("com");
-                tx4.InnerText = com;
-                xmlinf.AppendChild(tx4);
+                var comElement = xmlDoc.CreateElement("com");
+                comElement.InnerText = com;
+                xmlinf.AppendChild(comElement);
 
-                var tx5 = xmlDoc.CreateElement("url");
-                tx5.InnerText = url;
-                xmlinf.AppendChild(tx5);
+                var urlElement = xmlDoc.CreateElement("url");
+                urlElement.InnerText = url;
+                xmlinf.AppendChild(urlElement);
 
-                var tx6 = xmlDoc.CreateElement("serID");
-                tx6.InnerText = IniHelper.DESEncryption(serID, "KEY_HERE", "IV__HERE");
-                xmlinf.AppendChild(tx6);
+                var serIDElement = xmlDoc.CreateElement("serID");
+                serIDElement.InnerText = IniHelper.DESEncryption(serID, "KEY_HERE", "IV__HERE");
+                xmlinf.AppendChild(serIDElement);
 
-                var tx7 = xmlDoc.CreateElement("masking");
-                tx7.InnerText = masking;
-                xmlinf.AppendChild(tx7);
-                var tx8 = xmlDoc.CreateElement("appname");
-                tx8.InnerText = appname;
-                xmlinf.AppendChild(tx8);
+                var maskingElement = xmlDoc.CreateElement("masking");
+                maskingElement.InnerText = masking;
+                xmlinf.AppendChild(maskingElement);
+                var appnameElement = xmlDoc.CreateElement("appname");
+                appnameElement.InnerText = appname;
+                xmlinf.AppendChild(appnameElement);
 
                 //调用Save()方法
                 xmlDoc.Save(xmlFilePath);
