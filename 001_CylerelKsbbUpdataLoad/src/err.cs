@@ -49,11 +49,11 @@ namespace Cylerel.KsbbUpdataLoad
                 }
                 path = path + $"{DateTime.Now:yyyyMM}err.txt";
                 StackTrace st = new StackTrace(ex, true);
-                string tr0 = "在方法:" + st.GetFrame(0).GetMethod().ReflectedType.FullName;
-                string tr1 = "第" + st.GetFrame(0).GetFileLineNumber() + "行";
+                string method = "在方法:" + st.GetFrame(0).GetMethod().ReflectedType.FullName;
+                string line = "第" + st.GetFrame(0).GetFileLineNumber() + "行";
                 using FileStream fs = new FileStream(path, FileMode.OpenOrCreate);
                 fs.Position = fs.Length;
-                byte[] buffer = Encoding.UTF8.GetBytes($"{DateTime.Now:yyyy-MM-dd HH:mm:ss}" + tr0 + tr1 + " 错误: " + ex.Message + "\r");
+                byte[] buffer = Encoding.UTF8.GetBytes($"{DateTime.Now:yyyy-MM-dd HH:mm:ss}" + method + line + " 错误: " + ex.Message + "\r");
                 fs.Write(buffer, 0, buffer.Length);
             }
             catch

@@ -53,13 +53,13 @@ namespace Install_Setup
                 }
 
                 dir += string.Format("{0:yyyyMM}err.txt", DateTime.Now);
-                System.Diagnostics.StackTrace sf = new System.Diagnostics.StackTrace(ex, true);
-                string a = "在方法:" + sf.GetFrame(0).GetMethod().ReflectedType.FullName;
-                string b = "第" + sf.GetFrame(0).GetFileLineNumber().ToString() + "行";
+                System.Diagnostics.StackTrace st = new System.Diagnostics.StackTrace(ex, true);
+                string method = "在方法:" + st.GetFrame(0).GetMethod().ReflectedType.FullName;
+                string line = "第" + st.GetFrame(0).GetFileLineNumber().ToString() + "行";
                 using (FileStream fs = new FileStream(dir, FileMode.OpenOrCreate))
                 {
                     fs.Position = fs.Length;
-                    var data = Encoding.UTF8.GetBytes(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + a + b +
+                    var data = Encoding.UTF8.GetBytes(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + method + line +
                                                       " 错误: " + ex.Message + "\r");
 
                     fs.Write(data, 0, data.Length);

@@ -93,7 +93,7 @@ namespace Install_Setup
 		/// 判断键值是否存在
 		/// </summary>
 		/// <param name="subKeyName">键名</param>
-		public static bool IsRegistryKeyExit(string FullPath,string subKeyName)
+		public static bool IsRegistryKeyExist(string FullPath,string subKeyName)
 		{
 			try
 			{
